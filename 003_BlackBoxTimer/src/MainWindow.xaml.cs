@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using ZalsaZaFsxLogger.Styles.Helpers;
+using VivendoByteFsxLogger.Styles.Helpers;
 
 namespace BlackBoxTimer
 {

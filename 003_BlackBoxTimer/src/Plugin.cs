@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Threading.Tasks;
-using ZalsaZa.PluginInterface;
+using VivendoByte.PluginInterface;
 
 
 namespace BlackBoxTimer

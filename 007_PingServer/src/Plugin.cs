@@ -5,16 +5,16 @@ using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows;
-using ZalsaZa.PluginInterface;
-using ZalsaZaFsxLogger.DomainModel;
-using ZalsaZaFsxLogger.Styles.Helpers;
+using VivendoByte.PluginInterface;
+using VivendoByteFsxLogger.DomainModel;
+using VivendoByteFsxLogger.Styles.Helpers;
 
 namespace PingServer
 {
     /// <summary>
     /// Plugin main entry point
     /// </summary>
-    /// <seealso cref="ZalsaZa.PluginInterface.BasePlugin" />
+    /// <seealso cref="VivendoByte.PluginInterface.BasePlugin" />
     [SuppressMessage("Microsoft.Naming", "CA1710:IdentifiersShouldHaveCorrectSuffix")]
     [Description("Ping FlightSim server")]
     [DisplayName("Ping FlightSim server")]
@@ -30,12 +30,12 @@ namespace PingServer
         /// <returns>
         /// A Task&lt;PluginResult&gt; representing the asynchronous operation.
         /// </returns>
-        public override async Task<ZalsaZa.PluginInterface.PluginResult> InitAsync(PluginInitParameters parameters)
+        public override async Task<VivendoByte.PluginInterface.PluginResult> InitAsync(PluginInitParameters parameters)
         {
             // The caption is set before base initialisation runs.
             SetupCaption();
             await base.InitAsync(parameters);
-            return ZalsaZa.PluginInterface.PluginResult.Success;
+            return VivendoByte.PluginInterface.PluginResult.Success;
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace PingServer
         /// A task that represents the asynchronous operation.
         /// The task result contains the <see cref="PluginResult" />.
         /// </returns>
-        public override async Task<ZalsaZa.PluginInterface.PluginResult> ExecuteAsync(object parameter)
+        public override async Task<VivendoByte.PluginInterface.PluginResult> ExecuteAsync(object parameter)
         {
             var nothing = Translations.ResourceManager;
 
@@ -55,14 +55,14 @@ namespace PingServer
                 MessageBox.Show(Translations.MissingInternet, Translations.Confirm, MessageBoxButton.OK, MessageBoxImage.Hand);
                 // Success is returned even when offline. The message box is the only sign that
                 // nothing was sent.
-                return ZalsaZa.PluginInterface.PluginResult.Success;
+                return VivendoByte.PluginInterface.PluginResult.Success;
             }
 
             try
             {
                 HttpClient client = new HttpClient();
 
-                client.BaseAddress = new Uri(ZalsaZaFsxLogger.DomainModel.Metadata.Instance.UrlApi);
+                client.BaseAddress = new Uri(VivendoByteFsxLogger.DomainModel.Metadata.Instance.UrlApi);
                 // A request that exceeds this timeout is cancelled and throws, which the catch
                 // below reports as a contact error. Until then, the dialog below does not appear.
                 client.Timeout = TimeSpan.FromMinutes(15);
@@ -85,7 +85,7 @@ namespace PingServer
 
             // The result is always Success. Outcomes reach the user only through the message
             // boxes.
-            return ZalsaZa.PluginInterface.PluginResult.Success;
+            return VivendoByte.PluginInterface.PluginResult.Success;
         }
 
         /// <summary>
