@@ -57,8 +57,9 @@ namespace AlarmBuzzer
 
         private void PluginEvent_FlightLogRecordStarted(object sender, EventArgs e)
         {
-            // Subscribes once per recorded flight and is never unsubscribed here, so several
-            // recordings add several handlers.
+            // Subscribes once per plug-in: a later recording replaces the handler rather than
+            // adding another.
+            connector.NewDataAvailable -= Connector_NewDataAvailable;
             connector.NewDataAvailable += Connector_NewDataAvailable;
         }
 
@@ -98,6 +99,8 @@ namespace AlarmBuzzer
             using (Stream inputStream = assembly.GetManifestResourceStream("AlarmBuzzer.buzzer.wav"))
             {
                 player = new SoundPlayer(inputStream);
+                // Reads the wav before the stream is closed; Play may load it on another thread.
+                player.Load();
                 player.Play();
             }
         }
