@@ -2,6 +2,7 @@
 // given after it, and disposes it.
 // Usage: Host.exe <plug-in dll> [execute|settings|takeoff|landing|record|data|archive|Name=Value]...
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.IO.Compression;
@@ -53,7 +54,7 @@ namespace Host
             return 0;
         }
 
-        private static async Task RunAsync(BasePlugin plugin, System.Collections.Generic.IEnumerable<string> commands, Action showToolbar)
+        private static async Task RunAsync(BasePlugin plugin, IEnumerable<string> commands, Action showToolbar)
         {
             await Print("init", () => plugin.InitAsync(new PluginInitParameters { ["Connector"] = simulator, ["Configuration"] = configuration }));
             showToolbar();
