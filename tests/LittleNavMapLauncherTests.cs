@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -9,9 +10,14 @@ using Xunit;
 
 namespace Tests
 {
-    public class LittleNavMapLauncherTests
+    public class LittleNavMapLauncherTests : IDisposable
     {
         private readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
 
         [Fact]
         public async Task ExecuteStartsTheSavedProgramOnlyWhenItExists()
