@@ -68,14 +68,37 @@ namespace Tests
         }
 
         [Fact]
-        public async Task LandingIsRefusedWhileAirborne()
+        public async Task LandingIsRefusedWhileAirborneAndAlarmsStopAtLandingAndDispose()
         {
-            using (AlarmBuzzer.Plugin plugin = await Host.StartAsync<AlarmBuzzer.Plugin>(simulator))
+            simulator.Banking = 60;
+            AlarmBuzzer.Plugin plugin = await Host.StartAsync<AlarmBuzzer.Plugin>(simulator);
+            using (plugin)
             {
+                PluginEvent.RaiseFlightLogRecordStarted(this);
                 simulator.IsAircraftOnGround = false;
                 Assert.False(await plugin.CheckForLandingAsync(null));
                 simulator.IsAircraftOnGround = true;
                 Assert.True(await plugin.CheckForLandingAsync(null));
+                simulator.RaiseNewDataAvailable();
+                Assert.False((bool)Field(plugin, "signaled"));
+
+                PluginEvent.RaiseFlightLogRecordStarted(this);
+            }
+
+            simulator.RaiseNewDataAvailable();
+            Assert.False((bool)Field(plugin, "signaled"));
+
+            LocalSettings.Default.StopFlightInSky = false;
+            using (plugin = await Host.StartAsync<AlarmBuzzer.Plugin>(simulator))
+            {
+                PluginEvent.RaiseFlightLogRecordStarted(this);
+                Assert.True(await plugin.CheckForLandingAsync(null));
+                simulator.RaiseNewDataAvailable();
+                Assert.False((bool)Field(plugin, "signaled"));
+
+                PluginEvent.RaiseFlightLogRecordStarted(this);
+                simulator.RaiseNewDataAvailable();
+                Assert.True((bool)Field(plugin, "signaled"));
             }
         }
 

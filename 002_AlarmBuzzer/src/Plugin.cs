@@ -58,7 +58,7 @@ namespace AlarmBuzzer
         private void PluginEvent_FlightLogRecordStarted(object sender, EventArgs e)
         {
             // Subscribes once per plug-in: a later recording replaces the handler rather than
-            // adding another.
+            // adding another. A landing that is not refused, and Dispose, remove it.
             connector.NewDataAvailable -= Connector_NewDataAvailable;
             connector.NewDataAvailable += Connector_NewDataAvailable;
         }
@@ -98,6 +98,8 @@ namespace AlarmBuzzer
             // wav.
             using (Stream inputStream = assembly.GetManifestResourceStream("AlarmBuzzer.buzzer.wav"))
             {
+                if (player is object)
+                    player.Dispose();
                 player = new SoundPlayer(inputStream);
                 // Reads the wav before the stream is closed; Play may load it on another thread.
                 player.Load();
@@ -124,13 +126,16 @@ namespace AlarmBuzzer
             {
                 if (!connector.IsAircraftOnGround)
                     playSound();
+                else
+                    connector.NewDataAvailable -= Connector_NewDataAvailable;
 
                 // Refuses landing while airborne and buzzes to tell the pilot why.
                 return connector.IsAircraftOnGround;
             }
             else
             {
-                PluginEvent.FlightLogRecordStarted -= PluginEvent_FlightLogRecordStarted;
+                if (connector is object)
+                    connector.NewDataAvailable -= Connector_NewDataAvailable;
 
                 return await base.CheckForLandingAsync(parameter);
             }
@@ -139,6 +144,12 @@ namespace AlarmBuzzer
         public override void Dispose()
         {
             PluginEvent.FlightLogRecordStarted -= PluginEvent_FlightLogRecordStarted;
+
+            if (connector is object)
+                connector.NewDataAvailable -= Connector_NewDataAvailable;
+
+            if (resetTimer is object)
+                resetTimer.Dispose();
 
             if (player is object)
                 player.Dispose();
