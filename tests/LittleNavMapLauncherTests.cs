@@ -38,11 +38,12 @@ namespace Tests
         }
 
         [Fact]
-        public async Task PendingFlightPlanGoesIntoOneArchiveOnly()
+        public async Task PendingFlightPlanGoesIntoOneArchiveOnlyAndNoneAfterDispose()
         {
             string plan = Path.Combine(folder, "plan.pln");
             File.WriteAllText(plan, "plan");
             LocalSettings.Default.AttachFlightPlan = true;
+            FlightLogFileGeneratingEventArgs third = new FlightLogFileGeneratingEventArgs();
             using (LittleNavMapLauncher.Plugin plugin = await Host.StartAsync<LittleNavMapLauncher.Plugin>(new SimulatorManager()))
             {
                 typeof(LittleNavMapLauncher.Plugin).GetProperty("FlightPlan").SetValue(plugin, new FileInfo(plan));
@@ -53,7 +54,11 @@ namespace Tests
 
                 Assert.Equal(new[] { plan }, first.FilesInZip);
                 Assert.Empty(second.FilesInZip);
+                typeof(LittleNavMapLauncher.Plugin).GetProperty("FlightPlan").SetValue(plugin, new FileInfo(plan));
             }
+
+            PluginEvent.RaiseFlightLogFileGenerating(this, third);
+            Assert.Empty(third.FilesInZip);
         }
     }
 }

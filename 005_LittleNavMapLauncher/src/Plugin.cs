@@ -25,6 +25,7 @@ namespace LittleNavMapLauncher
 
         public override void Dispose()
         {
+            PluginEvent.FlightLogFileGenerating -= PluginEvent_FlightLogFileGenerating;
         }
 
         public override Task<PluginResult> ExecuteAsync(object parameter)
