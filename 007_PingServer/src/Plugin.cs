@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows;
@@ -60,7 +61,7 @@ namespace PingServer
 
             try
             {
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
 
                 client.BaseAddress = new Uri(VivendoByteFsxLogger.DomainModel.Metadata.Instance.UrlApi);
                 // A request that exceeds this timeout is cancelled and throws, which the catch
@@ -72,7 +73,7 @@ namespace PingServer
                 // The relative path resolves against BaseAddress. A non-success HTTP status makes
                 // GetStringAsync throw, so the server's reply is only shown for successful
                 // responses.
-                var x = await client.GetStringAsync("Ping?who=" + configuration.LicenseMail);
+                var x = await client.GetStringAsync("Ping?who=" + WebUtility.UrlEncode(configuration.LicenseMail));
 
                 MessageBox.Show(TextHelper.PrepareStringForMessageBox(string.Format(Translations.ResponseFromServer, x)), Translations.Confirm, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
