@@ -68,17 +68,25 @@ namespace Tests
         }
 
         [Fact]
-        public async Task LandingIsRefusedWhileAirborneAndAlarmsStopAtLandingAndDispose()
+        public async Task LandingIsRefusedWhileAirborneAndAlarmsRunOnlyFromRecordingToLandingOrDispose()
         {
-            simulator.Banking = 60;
             AlarmBuzzer.Plugin plugin = await Host.StartAsync<AlarmBuzzer.Plugin>(simulator);
             using (plugin)
             {
                 PluginEvent.RaiseFlightLogRecordStarted(this);
+                simulator.RaiseNewDataAvailable();
                 simulator.IsAircraftOnGround = false;
                 Assert.False(await plugin.CheckForLandingAsync(null));
                 simulator.IsAircraftOnGround = true;
                 Assert.True(await plugin.CheckForLandingAsync(null));
+
+                simulator.AircraftName = "Boeing 737";
+                PluginEvent.RaiseFlightLogRecordStarted(this);
+                simulator.RaiseNewDataAvailable();
+                Assert.False((bool)Field(plugin, "signaled"));
+                Assert.True(await plugin.CheckForLandingAsync(null));
+
+                simulator.Banking = 60;
                 simulator.RaiseNewDataAvailable();
                 Assert.False((bool)Field(plugin, "signaled"));
 

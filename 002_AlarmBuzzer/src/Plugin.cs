@@ -58,7 +58,10 @@ namespace AlarmBuzzer
         private void PluginEvent_FlightLogRecordStarted(object sender, EventArgs e)
         {
             // Subscribes once per plug-in: a later recording replaces the handler rather than
-            // adding another. A landing that is not refused, and Dispose, remove it.
+            // adding another. A landing that is not refused, and Dispose, remove it. Each recording
+            // starts with empty histories, so an earlier flight's aircraft counts as no swap.
+            localTimeHistory = new FixedSizedQueue<int>(localTimeHistory.Size);
+            aircraftNamesHistory = new FixedSizedQueue<string>(aircraftNamesHistory.Size);
             connector.NewDataAvailable -= Connector_NewDataAvailable;
             connector.NewDataAvailable += Connector_NewDataAvailable;
         }
