@@ -1,5 +1,5 @@
-// Stand-in for the host's web server: answers the ping that 007 asks, and runs the real-time
-// notification hub that 006 joins. It listens where --urls says.
+// Stand-in for the host's web server: answers the ping that PingServer asks, and runs the
+// real-time notification hub that LoggerAdvisor joins. It listens where --urls says.
 using Microsoft.AspNetCore.SignalR;
 
 WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
