@@ -21,20 +21,20 @@ namespace LoggerAdvisor
             // instance, so Stop halts the blink Begin started.
             sb = this.Resources["blink"] as Storyboard;
         }
-        public void Update(string tooltip, Color brush)
+        public void Update(string tooltip, Color color)
         {
-            Update(tooltip, brush, false);
+            Update(tooltip, color, false);
         }
 
-        public void Update(string tooltip, Color brush, bool startBlink)
+        public void Update(string tooltip, Color color, bool startBlink)
         {
             internalLamp.ToolTip = tooltip;
 
             // Transparent means keep the current color, so a notification changes only the tooltip
             // and starts blinking.
-            if (brush != Colors.Transparent)
+            if (color != Colors.Transparent)
             {
-                fill.Color = brush;
+                fill.Color = color;
             }
 
             if (startBlink)

@@ -23,14 +23,14 @@ namespace LoggerAdvisor
 
         private LoggerConfiguration configuration;
 
-        private HubConnection hubConnectionBuilder;
+        private HubConnection hubConnection;
 
         public async override void Dispose()
         {
             try
             {
-                if (hubConnectionBuilder != null)
-                    await hubConnectionBuilder.DisposeAsync();
+                if (hubConnection != null)
+                    await hubConnection.DisposeAsync();
             }
             catch(Exception)
             { }
@@ -56,13 +56,13 @@ namespace LoggerAdvisor
                 string url = Metadata.Instance.UrlApi
                     .Replace("/Client/", "/realtimenotification/");
 
-                hubConnectionBuilder = new HubConnectionBuilder()
+                hubConnection = new HubConnectionBuilder()
                          .WithUrl(url)
                          .Build();
 
                 // Handlers are registered before StartAsync so no message arriving right after
                 // connecting is lost.
-                hubConnectionBuilder.On<NotificationContent>("SendSingleNotification", nc =>
+                hubConnection.On<NotificationContent>("SendSingleNotification", nc =>
                 {
                     // The hub calls this off the UI thread, so the lamp update is marshalled
                     // through the dispatcher while the message is sent directly.
@@ -77,7 +77,7 @@ namespace LoggerAdvisor
 
                 // The lamp turns green only when the hub calls RegisterClient back, not when
                 // StartAsync completes.
-                hubConnectionBuilder.On<string>("RegisterClient", (s) =>
+                hubConnection.On<string>("RegisterClient", (s) =>
                 {
                     Application.Current.Dispatcher.Invoke(() =>
                     {
@@ -87,14 +87,14 @@ namespace LoggerAdvisor
 
                 await Task.Delay(2000);
 
-                await hubConnectionBuilder.StartAsync();
+                await hubConnection.StartAsync();
 
                 // Without a configuration the connection stays open but the user is never
                 // registered, so the lamp stays gray.
                 if (configuration != null)
                 {
-                    if (hubConnectionBuilder.State.Equals(HubConnectionState.Connected))
-                        await hubConnectionBuilder.InvokeAsync("RegisterClient", configuration.LicenseMail);
+                    if (hubConnection.State.Equals(HubConnectionState.Connected))
+                        await hubConnection.InvokeAsync("RegisterClient", configuration.LicenseMail);
 
                 }
             }
