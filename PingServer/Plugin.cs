@@ -49,8 +49,6 @@ namespace PingServer
         /// </returns>
         public override async Task<VivendoByte.PluginInterface.PluginResult> ExecuteAsync(object parameter)
         {
-            var nothing = Translations.ResourceManager;
-
             if (!InternetConnectionManager.Check())
             {
                 MessageBox.Show(Translations.MissingInternet, Translations.Confirm, MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -73,9 +71,9 @@ namespace PingServer
                 // The relative path resolves against BaseAddress. A non-success HTTP status makes
                 // GetStringAsync throw, so the server's reply is only shown for successful
                 // responses.
-                var x = await client.GetStringAsync("Ping?who=" + WebUtility.UrlEncode(configuration.LicenseMail));
+                var response = await client.GetStringAsync("Ping?who=" + WebUtility.UrlEncode(configuration.LicenseMail));
 
-                MessageBox.Show(TextHelper.PrepareStringForMessageBox(string.Format(Translations.ResponseFromServer, x)), Translations.Confirm, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                MessageBox.Show(TextHelper.PrepareStringForMessageBox(string.Format(Translations.ResponseFromServer, response)), Translations.Confirm, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             catch (Exception)
             {
