@@ -24,7 +24,7 @@ namespace AlarmBuzzer
             queue.Enqueue(obj);
             // Trims after adding, so with Size 20 the queue holds at most 20 items.
             while (queue.Count > Size)
-                queue.TryDequeue(out T outObj);
+                queue.TryDequeue(out _);
         }
     }
 }

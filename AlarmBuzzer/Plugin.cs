@@ -73,20 +73,20 @@ namespace AlarmBuzzer
             localTimeHistory.Enqueue(connector.LocalTime);
             aircraftNamesHistory.Enqueue(connector.AircraftName);
 
-            bool flag = false;
+            bool alarm = false;
 
-            foreach(Func<bool> delegateMethod in conditions)
+            foreach(Func<bool> condition in conditions)
             {
-                flag = delegateMethod();
+                alarm = condition();
 
-                if (flag) break;
+                if (alarm) break;
             }
 
             // After a buzz, further alarms are muted until the timer clears the flag three seconds
             // later.
             if (!signaled)
             {
-                if (flag)
+                if (alarm)
                 {
                     signaled = true;
                     playSound();
