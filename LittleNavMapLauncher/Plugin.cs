@@ -70,17 +70,17 @@ namespace LittleNavMapLauncher
             // carries over to this takeoff.
             if (LocalSettings.Default.AttachFlightPlan && FlightPlan == null)
             {
-                OpenFileDialog ofd = new OpenFileDialog();
-                ofd.Filter = "All files (*.*)|*.*";
-                ofd.Title = Translations.DialogTitle;
-                ofd.DefaultExt = string.Empty;
-                ofd.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                OpenFileDialog dialog = new OpenFileDialog();
+                dialog.Filter = "All files (*.*)|*.*";
+                dialog.Title = Translations.DialogTitle;
+                dialog.DefaultExt = string.Empty;
+                dialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 // Cancelling makes the takeoff check false. A confirmed path that no longer exists
                 // still returns true, but stores no plan.
-                check = ofd.ShowDialog() ?? false;
-                if (check && File.Exists(ofd.FileName))
+                check = dialog.ShowDialog() ?? false;
+                if (check && File.Exists(dialog.FileName))
                 {
-                    FlightPlan = new FileInfo(ofd.FileName);
+                    FlightPlan = new FileInfo(dialog.FileName);
                 }
             }
 

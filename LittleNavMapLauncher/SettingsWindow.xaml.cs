@@ -15,12 +15,12 @@ namespace LittleNavMapLauncher
 
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            var val = ToolLocation.Text;
+            var location = ToolLocation.Text;
             // A missing file only triggers a warning. The path is still saved, and launching
             // simply does nothing while the file is absent.
-            if (!System.IO.File.Exists(val))
+            if (!System.IO.File.Exists(location))
                 MessageBox.Show(Translations.LittleNavmapNotFound, Translations.WarningCaption, MessageBoxButton.OK, MessageBoxImage.Warning);
-            LocalSettings.Default.Location = val;
+            LocalSettings.Default.Location = location;
             // IsChecked is nullable for three-state toggles. Null is stored as false.
             LocalSettings.Default.AttachFlightPlan = AttachFlightPlan.IsChecked ?? false;
             // Without Save, the changes last only for the current session.
@@ -30,19 +30,19 @@ namespace LittleNavMapLauncher
 
         private void ChooseFile_Click(object sender, RoutedEventArgs e)
         {
-            var file = new OpenFileDialog();
-            file.CheckFileExists = true;
-            file.CheckPathExists = true;
-            file.DefaultExt = ".exe";
-            file.Filter = "File EXE (*.exe)|*.exe";
-            file.Multiselect = false;
-            file.RestoreDirectory = true;
-            file.Title = String.Empty;
-            var result = file.ShowDialog();
+            var dialog = new OpenFileDialog();
+            dialog.CheckFileExists = true;
+            dialog.CheckPathExists = true;
+            dialog.DefaultExt = ".exe";
+            dialog.Filter = "File EXE (*.exe)|*.exe";
+            dialog.Multiselect = false;
+            dialog.RestoreDirectory = true;
+            dialog.Title = String.Empty;
+            var result = dialog.ShowDialog();
             // ShowDialog returns a nullable bool. Cancelling leaves the text box unchanged.
             if (result == true)
             {
-                ToolLocation.Text = file.FileName;
+                ToolLocation.Text = dialog.FileName;
             }
         }
     }
