@@ -25,12 +25,12 @@ namespace DeleteOldFlights
         {
             // Deletion runs synchronously on the calling thread and the result is always Success,
             // whatever count is returned.
-            PluginLogic();
+            DeleteOldArchives();
 
             return Task.FromResult(PluginResult.Success);
         }
 
-        private object PluginLogic()
+        private object DeleteOldArchives()
         {
             // Choosing No returns before any file is touched; the question shows the current
             // retention days.

@@ -16,11 +16,9 @@ namespace DeleteOldFlights
 
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            int retentionDays = int.MinValue;
-
             // Digits-only input can still exceed int range; TryParse then fails and the field
             // resets to 180.
-            if (int.TryParse(RetentionDays.Text, out retentionDays))
+            if (int.TryParse(RetentionDays.Text, out int retentionDays))
             {
                 LocalSettings.Default.RetentionDays = retentionDays;
                 LocalSettings.Default.Save();
